@@ -333,7 +333,7 @@ public class BBmenuController : MonoBehaviour {
 			case "BUTTON_GPlayService":
 				BaseMenuWindow.SetActive(false);
 				GPlayServiceWindow.SetActive(true);
-			    GPlayServiceWindow.GetComponent<BBGplayController>().mainMenuWindow = BaseMenuWindow;
+			    GPlayServiceWindow.GetComponent<BBGPlayGameControl>().mainMenuWindow = BaseMenuWindow;
 			break;
 			
 			case "BUTTON_GPlayClose":

@@ -6,6 +6,7 @@ public class BBGPlayGameControl : MonoBehaviourGUI {
     public GameObject labedLoggedGPlay;
     public GameObject GPlayObjToHide;
     public GameObject menuGridToHide;
+    public GameObject mainMenuWindow;
 	
 	public UILabel[] labelGrado;
 	

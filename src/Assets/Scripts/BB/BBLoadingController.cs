@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BBLoadingController : MonoBehaviour {
+	
+	void Start () {
+		Application.LoadLevel(BBStaticVariable.levelToLoad);
+	}
+}
