@@ -1,0 +1,55 @@
+// Shared set-up: the example's scenes through Host, the server stand-in in-process on a free loopback port
+// (a fresh one for each test), and the example's own command console to drive them.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[CollectionDefinition("game", DisableParallelization = true)]
+public class GameCollection { }
+
+[Collection("game")]
+public abstract class GameTest : IDisposable
+{
+	protected readonly GameServer Server;
+	protected readonly string Pictures = Directory.CreateTempSubdirectory("pictures").FullName;
+	readonly StringWriter output = new StringWriter();
+	readonly Commands commands;
+
+	protected GameTest()
+	{
+		SceneList.RegisterAll();
+		Host.Quiet = true;
+		Host.Reset();
+		PlayGameServices.reset();
+		typeof(BBStaticVariable).TypeInitializer.Invoke(null, null);
+		typeof(BBStaticVariableTorneo).TypeInitializer.Invoke(null, null);
+		Environment.SetEnvironmentVariable("BB_DATA_DIR", Directory.CreateTempSubdirectory("data").FullName);
+		Server = new GameServer(Pictures);
+		ServerUp();
+		commands = new Commands(output);
+	}
+
+	protected void ServerUp() => Environment.SetEnvironmentVariable("BB_SERVER_URL", "http://127.0.0.1:" + Server.Start(0));
+
+	/// <summary>A closed port: every request is refused.</summary>
+	protected void ServerDown()
+	{
+		Server.Stop();
+		Environment.SetEnvironmentVariable("BB_SERVER_URL", "http://127.0.0.1:1");
+	}
+
+	/// <summary>Runs example commands; returns what they printed.</summary>
+	protected string Run(params string[] lines)
+	{
+		output.GetStringBuilder().Clear();
+		foreach (string line in lines) commands.Run(line);
+		return output.ToString();
+	}
+
+	protected static T Get<T>(string name) => Host.FindAny(name).GetComponent<T>();
+	protected static bool Active(string name) => Host.FindAny(name).activeInHierarchy;
+	protected static string Text(string name) => Get<UILabel>(name).text;
+
+	public void Dispose() => Server.Stop();
+}
