@@ -144,6 +144,7 @@ public class BBmenuController : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		BBStaticVariableTorneo.isATorneoRace = false;
 		
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;	
 		   
