@@ -1,15 +1,196 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests : GameTest
 {
+	void Menu(string nickname = "Rider")
+	{
+		if (nickname != null) PlayerPrefs.SetString("PlayerNickName", nickname);
+		Host.LoadScene("MainMenu");
+		Run("wait 0.1");
+	}
+
+	static string Console(Action act)
+	{
+		TextWriter before = System.Console.Out;
+		var captured = new StringWriter();
+		System.Console.SetOut(captured);
+		try { act(); }
+		finally { System.Console.SetOut(before); }
+		return captured.ToString();
+	}
+
+	[Fact]
+	public void M1_saved_settings_are_applied_at_start()
+	{
+		PlayerPrefs.SetString("qualityValue", "3");
+		PlayerPrefs.SetString("turnAtValue", "0.3");
+		PlayerPrefs.SetString("turnSpeedValue", "40");
+		PlayerPrefs.SetInt("useGyroscope", 0);
+		Menu();
+		Assert.Equal(3, QualitySettings.GetQualityLevel());
+		Assert.Equal(0.3f, BBStaticVariable.turnAtValue);
+		Assert.Equal(40f, BBStaticVariable.turnSpeedValue);
+		Assert.False(BBStaticVariable.useGyroscope);
+		Assert.Equal(SystemInfo.deviceUniqueIdentifier, PlayerPrefs.GetString("MY_UNIQUE_IDENTIFIER"));
+		Assert.Equal(1, PlayerPrefs.GetInt("disableFPS"));
+		Assert.True(PlayerPrefs.HasKey("useTESTDb"));
+		Assert.False(Active("helpButton"));
+		Assert.Null(Host.FindAny("HelpWindows"));
+	}
+
+	[Fact]
+	public void M1_without_saved_settings_quality_is_1_and_the_gyroscope_on()
+	{
+		QualitySettings.SetQualityLevel(4);
+		BBStaticVariable.useGyroscope = false;
+		Menu();
+		Assert.Equal(1, QualitySettings.GetQualityLevel());
+		Assert.True(BBStaticVariable.useGyroscope);
+	}
+
+	[Theory]
+	[InlineData(null, false)]
+	[InlineData("Anonymous12", false)]
+	[InlineData("Rider", true)]
+	public void M2_a_nickname_is_needed_for_the_menu(string nickname, bool menuShown)
+	{
+		Menu(nickname);
+		Assert.Equal(menuShown, Active("BaseMenuWindow"));
+		Assert.Equal(!menuShown, Active("checkForNickname"));
+	}
+
+	[Fact]
+	public void M3_settings_widgets_change_only_offered_values()
+	{
+		Menu();
+		Run("message GameController setTurnSpeedValue 20", "message GameController setTurnAtValue 0.4", "message GameController setQuality 2");
+		Assert.Equal(20f, BBStaticVariable.turnSpeedValue);
+		Assert.Equal(0.4f, BBStaticVariable.turnAtValue);
+		Assert.Equal(2, QualitySettings.GetQualityLevel());
+		Run("message GameController setTurnSpeedValue 25", "message GameController setTurnAtValue 0.25");
+		Assert.Equal(20f, BBStaticVariable.turnSpeedValue);
+		Assert.Equal(0.4f, BBStaticVariable.turnAtValue);
+		Run("click ToggleGyroscope");
+		Assert.False(BBStaticVariable.useGyroscope);
+	}
+
 	[Fact]
 	public void M4_village_button_opens_the_course_chooser()
 	{
-		Host.LoadScene("MainMenu");
-		Run("pref string PlayerNickName Rider", "wait 0.1", "click BUTTON_LEVEL_1_VILLAGE");
+		Menu();
+		Run("click BUTTON_LEVEL_1_VILLAGE");
 		Assert.True(Active("chooseLevelWindow"));
 		Assert.False(Active("BaseMenuWindow"));
 		Assert.Equal("village", BBStaticVariable.levelToLoad);
+		Assert.Equal(2, BBStaticVariable.currentLevelNAME_Code);
+	}
+
+	[Fact]
+	public void M4_2D_chooser_colours_only_the_courses_done_in_2D()
+	{
+		PlayerPrefs.SetInt("level_done_1_2_2d", 1);
+		PlayerPrefs.SetInt("level_done_1_3", 1);
+		Menu();
+		Run("click BUTTON_LEVEL_1_DESERT_2D");
+		Assert.True(Active("chooseLevelWindow_2D"));
+		Assert.False(Active("chooseLevelWindow"));
+		Assert.True(BBStaticVariable.currentLevelCourseIS_2D);
+		Assert.Equal("desert_2d", BBStaticVariable.levelToLoad);
+		Assert.Equal(Color.green, Get<UISprite>("chooseLevelWindow_2D/2").color);
+		Assert.Equal(Color.white, Get<UISprite>("chooseLevelWindow_2D/3").color);
+	}
+
+	[Fact]
+	public void M5_a_course_loads_the_chosen_level_through_loading()
+	{
+		Menu();
+		Run("click BUTTON_LEVEL_1_DESERT", "click 4");
+		Assert.Equal(4, BBStaticVariable.currentLevelCourse);
+		Assert.Equal("loading", Host.SceneName);
+		Run("wait 0.1");
+		Assert.Equal("desert", Host.SceneName);
+	}
+
+	[Fact]
+	public void M6_customise_the_avatar()
+	{
+		Menu();
+		Run("click BUTTON_CUSTOMIZE_AVATAR", "click ArabianHORSERazzaSelected");
+		Assert.True(Active("CustomizeWindow"));
+		Assert.Equal("ARAB", PlayerPrefs.GetString("HORSE_RAZZA_SELECTED"));
+		Assert.True(Active("SpriteArabianSelected"));
+		Assert.False(Active("SpriteHanoverianSelected"));
+		Run("click ArabianHORSEChangeColor", "click ArabianJOKEYChangeColor", "click ArabianJOKEYChangeColor");
+		Assert.Equal("arabian_1", Get<SkinnedMeshRenderer>("ArabianHorse").material.mainTexture.name);
+		Assert.Equal(1, PlayerPrefs.GetInt("HORSE_COLOR_CODE"));
+		Assert.Equal("jockey_2", Get<SkinnedMeshRenderer>("ArabianJockey").material.mainTexture.name);
+		Run("click ArabianJOKEYChangeColor");
+		Assert.Equal(0, PlayerPrefs.GetInt("JOKEY_COLOR_CODE"));
+		Run("click ChangeColorSET_DONE");
+		Assert.False(Active("CustomizeWindow"));
+		Assert.True(Active("BaseMenuWindow"));
+	}
+
+	[Fact]
+	public void M7_other_menu_buttons()
+	{
+		Menu();
+		Assert.Equal("OpenURL https://play.google.com/store/apps/details?id=com.example.showjumping\n",
+			Console(() => Run("click BUTTON_ShowJumping_1")));
+		Run("click BUTTON_GPlayService");
+		Assert.True(Active("GPlayServiceWindow"));
+		Assert.Same(Host.FindAny("BaseMenuWindow"), Get<BBGPlayGameControl>("GPlayServiceWindow").mainMenuWindow);
+		Run("click BUTTON_GPlayClose");
+		Assert.False(Active("GPlayServiceWindow"));
+		Run("click BUTTON_RANKING");
+		Assert.True(Active("rankingWindow"));
+		Menu();
+		Run("click BUTTON_TOURNAMENT", "wait 0.1");
+		Assert.Equal("torneo", Host.SceneName);
+	}
+
+	[Fact]
+	public void M8_play_games_window_signs_in_and_shows_the_screens()
+	{
+		Menu();
+		Run("click BUTTON_GPlayService", "click BUTTON_GPlayRanking");
+		Assert.True(Active("LabelNotLoggedGPlay"));
+		Assert.False(Active("GPlayGrid"));
+		Run("wait 6");
+		Assert.False(Active("LabelNotLoggedGPlay"));
+		Assert.True(Active("GPlayGrid"));
+		Assert.True(PlayGameServices.isSignedIn());
+		Assert.False(Active("ButtonGPlayLogin"));
+		Assert.Contains("failed", string.Join("\n", Host.Log).ToLowerInvariant());
+		PlayGameServices.submitScore("LB", 42, "");
+		string screens = Console(() => Run("click BUTTON_GPlayRanking", "click BUTTON_GPlayResults", "click BUTTON_GPlayShare"));
+		Assert.Equal("leaderboards: LB=42\nachievements:\nshare: Hello let's play Show Jumping! http://www.gamestudio.example\n", screens);
+	}
+
+	[Fact]
+	public void M9_button_messages_follow_trigger_target_and_enabled()
+	{
+		Menu();
+		GameObject controller = Host.FindAny("GameController");
+		BBUIButtonMessage message = Get<BBUIButtonMessage>("BUTTON_RANKING");
+		Assert.Same(controller, message.target);
+
+		message.trigger = BBUIButtonMessage.Trigger.OnRelease;
+		Run("click BUTTON_RANKING");
+		Assert.True(Active("rankingWindow"));
+		Run("deactivate rankingWindow", "activate BaseMenuWindow", "press BUTTON_RANKING");
+		Assert.False(Active("rankingWindow"));
+		message.enabled = false;
+		Run("release BUTTON_RANKING");
+		Assert.False(Active("rankingWindow"));
+
+		// a target that is not there yet is looked for again until it is
+		Run("deactivate GameController", "deactivate chooseLevelWindow", "activate chooseLevelWindow");
+		Assert.Null(Get<BBUIButtonMessage>("chooseLevelWindow/1").target);
+		Run("activate GameController", "wait 0.3");
+		Assert.Same(controller, Get<BBUIButtonMessage>("chooseLevelWindow/1").target);
 	}
 }
