@@ -14,12 +14,15 @@ public static class Program
 			Console.Out.WriteLine("no scene " + scene + "; the scenes are: " + string.Join(" ", Host.SceneNames));
 			return 2;
 		}
+		var commands = new Commands(Console.Out);
+		// `pref` lines before any other command are the device's saved prefs: set before the scene starts
+		string line;
+		while ((line = Console.ReadLine()) != null && (line.Trim().Length == 0 || line.TrimStart().StartsWith("pref ")))
+			commands.Run(line);
 		// the first frame runs with the first command
 		Host.LoadScene(scene);
-		var commands = new Commands(Console.Out);
-		string line;
-		while ((line = Console.ReadLine()) != null)
-			if (!commands.Run(line)) break;
+		while (line != null && commands.Run(line))
+			line = Console.ReadLine();
 		return 0;
 	}
 }
