@@ -85,7 +85,8 @@ public static class ES2
 
 	static object Read(string line, Type type)
 	{
-		float[] f = line.Split(' ').Where(p => p.Length > 0).Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray();
+		float[] f = type == typeof(Vector3) || type == typeof(Quaternion)
+			? line.Split(' ').Where(p => p.Length > 0).Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray() : null;
 		if (type == typeof(Vector3)) return new Vector3(f[0], f[1], f[2]);
 		if (type == typeof(Quaternion)) return new Quaternion(f[0], f[1], f[2], f[3]);
 		if (type.IsEnum) return Enum.Parse(type, line);
