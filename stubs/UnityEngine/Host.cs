@@ -119,9 +119,10 @@ namespace UnityEngine
 				fixedAccum -= FixedStep;
 				Time.deltaTime = FixedStep;
 				foreach (MonoBehaviour mb in Running()) Call(mb, "FixedUpdate");
+				// as Unity: triggers are found in the physics step that follows each FixedUpdate, not in frames without one
+				RunPhysics();
 				Time.deltaTime = (float)dt;
 			}
-			RunPhysics();
 			RunStarts();
 			foreach (MonoBehaviour mb in Running()) Call(mb, "Update");
 			RunInvokes();
