@@ -2,6 +2,8 @@
 // (a fresh one for each test), and the example's own command console to drive them.
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +17,10 @@ public abstract class GameTest : IDisposable
 	protected readonly string Pictures = Directory.CreateTempSubdirectory("pictures").FullName;
 	readonly StringWriter output = new StringWriter();
 	readonly Commands commands;
+	// the game's statics as the process starts, put back for each test (a type initializer does not run twice)
+	static readonly (FieldInfo field, object value)[] statics = new[] { typeof(BBStaticVariable), typeof(BBStaticVariableTorneo) }
+		.SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
 
 	protected GameTest()
 	{
@@ -22,8 +28,7 @@ public abstract class GameTest : IDisposable
 		Host.Quiet = true;
 		Host.Reset();
 		PlayGameServices.reset();
-		typeof(BBStaticVariable).TypeInitializer.Invoke(null, null);
-		typeof(BBStaticVariableTorneo).TypeInitializer.Invoke(null, null);
+		foreach (var (field, value) in statics) field.SetValue(null, value);
 		Environment.SetEnvironmentVariable("BB_DATA_DIR", Directory.CreateTempSubdirectory("data").FullName);
 		Server = new GameServer(Pictures);
 		ServerUp();
