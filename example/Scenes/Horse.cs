@@ -25,16 +25,7 @@ public static class HorseScene
 		horse.cameraOnBoardEndRace.Add<Camera>();
 
 		// the follow camera with the hoof sounds
-		GameObject camera = Obj("MainCamera", tag: "MainCamera").At(0, 3, -16);
-		camera.Add<Camera>();
-		camera.Add<AudioSource>();
-		camera.Add<BBsoundController>(s =>
-		{
-			s.ClipFermo = new AudioClip("fermo");
-			s.ClipWalk = new AudioClip("walk");
-			s.ClipGallop = new AudioClip("gallop");
-			s.ClipJump = new AudioClip("jump");
-		});
+		MainCamera();
 
 		// an obstacle ahead whose bar can be knocked
 		GameObject obstacle = Obj("Obstacle_1", tag: "raceControlTrigger").At(0, 0, 10);
@@ -54,8 +45,7 @@ public static class HorseScene
 		foreach (string name in new[] { "DX", "SX", "FORWARD", "BACK" })
 		{
 			string function = name == "BACK" ? "mobileControl_BACK" : "mobileControl_GO_" + name;
-			GameObject button = AutoButton("Button" + name, ui, "Player", function, BBUIButtonMessage.Trigger.OnPress);
-			button.Add<BBUIButtonMessage>(m => { m.isAutoFindTarget = true; m.GameObjectReceiverTAG = "Player"; m.FunctionToCall = function + "_OUT"; m.trigger = BBUIButtonMessage.Trigger.OnRelease; });
+			HeldButton("Button" + name, ui, "Player", function);
 		}
 	}
 }

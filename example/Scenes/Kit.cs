@@ -56,6 +56,36 @@ public static class Kit
 		return b;
 	}
 
+	/// <summary>A held button: `function` on press, `function` + "_OUT" on release, to the object tagged `targetTag`.</summary>
+	public static GameObject HeldButton(string name, GameObject parent, string targetTag, string function)
+	{
+		GameObject b = AutoButton(name, parent, targetTag, function, BBUIButtonMessage.Trigger.OnPress);
+		b.Add<BBUIButtonMessage>(m =>
+		{
+			m.isAutoFindTarget = true;
+			m.GameObjectReceiverTAG = targetTag;
+			m.FunctionToCall = function + "_OUT";
+			m.trigger = BBUIButtonMessage.Trigger.OnRelease;
+		});
+		return b;
+	}
+
+	/// <summary>The follow camera (tag MainCamera) with the hoof sounds of BBsoundController.</summary>
+	public static GameObject MainCamera()
+	{
+		GameObject camera = Obj("MainCamera", tag: "MainCamera").At(0, 3, -16);
+		camera.Add<Camera>();
+		camera.Add<AudioSource>();
+		camera.Add<BBsoundController>(s =>
+		{
+			s.ClipFermo = new AudioClip("horse_stand");
+			s.ClipWalk = new AudioClip("horse_walk");
+			s.ClipGallop = new AudioClip("horse_gallop");
+			s.ClipJump = new AudioClip("horse_jump");
+		});
+		return camera;
+	}
+
 	/// <summary>Placeholder art: blank textures named prefix_0, prefix_1, ...</summary>
 	public static Texture[] Textures(string prefix, int count) =>
 		Enumerable.Range(0, count).Select(i => (Texture)new Texture2D(prefix + "_" + i)).ToArray();

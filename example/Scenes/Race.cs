@@ -22,16 +22,9 @@ public static class RaceScene
 		game.recordingSystem = Obj("RecordingSystem");
 		game.recordingSystem.Add<BBRecordingSystem>();
 
-		GameObject cameraObj = Obj("MainCamera", tag: "MainCamera").At(0, 3, -16);
-		Camera mainCamera = cameraObj.Add<Camera>();
-		cameraObj.Add<AudioSource>();
-		BBsoundController sound = cameraObj.Add<BBsoundController>(s =>
-		{
-			s.ClipFermo = new AudioClip("horse_stand");
-			s.ClipWalk = new AudioClip("horse_walk");
-			s.ClipGallop = new AudioClip("horse_gallop");
-			s.ClipJump = new AudioClip("horse_jump");
-		});
+		GameObject cameraObj = MainCamera();
+		Camera mainCamera = cameraObj.GetComponent<Camera>();
+		BBsoundController sound = cameraObj.GetComponent<BBsoundController>();
 
 		// the course: start line, gates, and for each course n its path (with the finish line) and its obstacles' prefab
 		GameObject course = Obj("Course");
@@ -96,11 +89,11 @@ public static class RaceScene
 		AutoButton("ButtonTROT", game.mobileButtonsSX, "Player", "mobileControl_TROTTO");
 		AutoButton("ButtonGALLOP", game.mobileButtonsSX, "Player", "mobileControl_GALOPPO");
 		AutoButton("ButtonJUMP", game.mobileButtonsSX, "Player", "mobileControl_JUMP");
-		HeldButton("ButtonFORWARD", game.mobileButtonsSX, "mobileControl_GO_FORWARD");
-		HeldButton("ButtonBACK", game.mobileButtonsSX, "mobileControl_BACK");
+		HeldButton("ButtonFORWARD", game.mobileButtonsSX, "Player", "mobileControl_GO_FORWARD");
+		HeldButton("ButtonBACK", game.mobileButtonsSX, "Player", "mobileControl_BACK");
 		game.mobileButtonsHorizontal = Obj("MobileButtonsHorizontal", game.MobileCommand);
-		HeldButton("ButtonDX", game.mobileButtonsHorizontal, "mobileControl_GO_DX");
-		HeldButton("ButtonSX", game.mobileButtonsHorizontal, "mobileControl_GO_SX");
+		HeldButton("ButtonDX", game.mobileButtonsHorizontal, "Player", "mobileControl_GO_DX");
+		HeldButton("ButtonSX", game.mobileButtonsHorizontal, "Player", "mobileControl_GO_SX");
 
 		game.playerHanoverian = Horse("PlayerHanoverian", BBSetHorseColor.RazzaHorse.hanoverian, is2D, mainCamera, sound, game.mobileButtonsHorizontal);
 		game.playerArabian = Horse("PlayerArabian", BBSetHorseColor.RazzaHorse.arabian, is2D, mainCamera, sound, game.mobileButtonsHorizontal);
@@ -125,19 +118,6 @@ public static class RaceScene
 		}
 		return root;
 	});
-
-	// held while pressed: the function on press, the function + "_OUT" on release
-	static void HeldButton(string name, GameObject parent, string function)
-	{
-		GameObject b = AutoButton(name, parent, "Player", function, BBUIButtonMessage.Trigger.OnPress);
-		b.Add<BBUIButtonMessage>(m =>
-		{
-			m.isAutoFindTarget = true;
-			m.GameObjectReceiverTAG = "Player";
-			m.FunctionToCall = function + "_OUT";
-			m.trigger = BBUIButtonMessage.Trigger.OnRelease;
-		});
-	}
 
 	static GameObject Horse(string name, BBSetHorseColor.RazzaHorse breed, bool is2D, Camera follow, BBsoundController sound, GameObject turnButtons)
 	{
