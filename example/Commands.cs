@@ -124,7 +124,7 @@ public class Commands
 				foreach (FieldInfo f in k.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 					if (Simple(f.FieldType)) output.WriteLine(type + "." + f.Name + "=" + Format(f.GetValue(c)));
 				foreach (PropertyInfo p in k.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-					if (Simple(p.PropertyType) && p.GetIndexParameters().Length == 0 && p.Name != "isActiveAndEnabled")
+					if (Simple(p.PropertyType) && p.GetIndexParameters().Length == 0)
 						output.WriteLine(type + "." + p.Name + "=" + Format(p.GetValue(c)));
 			}
 		}

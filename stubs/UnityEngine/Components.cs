@@ -26,7 +26,6 @@ namespace UnityEngine
 	{
 		Material mat;
 		public Material material { get => mat ??= new Material(); set => mat = value; }
-		public bool enabled = true;
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -45,7 +44,6 @@ namespace UnityEngine
 		}
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = current != null;
-		public void Stop() => isPlaying = false;
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -74,7 +72,6 @@ namespace UnityEngine
 		public bool Play(string animation) { playing = animation; return true; }
 		public void CrossFade(string animation) => playing = animation;
 		public bool IsPlaying(string name) => playing == name;
-		public bool isPlaying => playing != null;
 	}
 
 	public class Collider : Component

@@ -12,11 +12,9 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; internal set; }
 		public static float time => (float)Host.gameTime;
-		public static float fixedDeltaTime => Host.FixedStep;
-		public static float unscaledTime => (float)Host.realTime;
 	}
 
-	public enum KeyCode { None, Alpha1, Alpha2, Alpha3, Space, Escape, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { None, Alpha1, Alpha2, Alpha3, Space, Escape, LeftArrow, RightArrow }
 
 	public static class Input
 	{
@@ -36,8 +34,6 @@ namespace UnityEngine
 				case "escape": return KeyCode.Escape;
 				case "left": return KeyCode.LeftArrow;
 				case "right": return KeyCode.RightArrow;
-				case "up": return KeyCode.UpArrow;
-				case "down": return KeyCode.DownArrow;
 				default: throw new ArgumentException("Input Key named: " + name + " is unknown");
 			}
 		}
@@ -45,7 +41,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
 		public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
-		public static bool GetKey(string name) => GetKey(KeyFromName(name));
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
 	}
 
@@ -57,12 +52,9 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => store[key] = value;
 		public static void SetString(string key, string value) => store[key] = value ?? "";
 		public static int GetInt(string key, int defaultValue = 0) => store.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => store.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => store.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static bool HasKey(string key) => store.ContainsKey(key);
-		public static void DeleteKey(string key) => store.Remove(key);
 		public static void DeleteAll() => store.Clear();
-		public static void Save() { }
 	}
 
 	public static class Application
@@ -103,7 +95,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Host.WriteLog(message?.ToString() ?? "Null");
-		public static void LogWarning(object message) => Host.WriteLog(message?.ToString() ?? "Null");
 		public static void LogError(object message) => Host.WriteLog(message?.ToString() ?? "Null");
 		public static void LogException(Exception e) => Host.WriteLog(Host.Describe(e));
 	}

@@ -28,7 +28,7 @@ namespace UnityEngine
 		static string pendingLoad;
 		static long frame;
 		static double fixedAccum;
-		internal static double gameTime, realTime;
+		internal static double gameTime;
 		internal static bool makingPrefab;
 
 		public static readonly List<string> Log = new List<string>();
@@ -96,7 +96,7 @@ namespace UnityEngine
 			pendingLoad = null;
 			PlayerPrefs.DeleteAll();
 			Time.timeScale = 1f;
-			gameTime = realTime = fixedAccum = 0;
+			gameTime = fixedAccum = 0;
 			Input.down.Clear();
 			Input.held.Clear();
 			Input.axes.Clear();
@@ -111,7 +111,6 @@ namespace UnityEngine
 			double dt = FrameTime * Time.timeScale;
 			Time.deltaTime = (float)dt;
 			gameTime += dt;
-			realTime += FrameTime;
 			RunStarts();
 			fixedAccum += dt;
 			while (fixedAccum >= FixedStep - 1e-9)
@@ -471,9 +470,6 @@ namespace UnityEngine
 		{
 			foreach (InvokeEntry e in invokes.Where(e => e.owner == (object)mb && (method == null || e.method == method))) e.done = true;
 		}
-
-		internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-			invokes.Any(e => !e.done && e.owner == (object)mb && e.method == method);
 
 		static void RunInvokes()
 		{

@@ -117,6 +117,5 @@ namespace UnityEngine
 	{
 		static readonly System.Random rnd = new System.Random();
 		public static int Range(int min, int max) => max <= min ? min : rnd.Next(min, max);
-		public static float Range(float min, float max) => min + (float)rnd.NextDouble() * (max - min);
 	}
 }

@@ -37,12 +37,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) => Host.ScheduleDestroy(o);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		public static Object Instantiate(Object original)
-		{
-			if (original is GameObject go) return Host.Clone(go);
-			if (original is Component c) return Host.Clone(c.gameObject).GetComponent(c.GetType());
-			return (Object)original.MemberwiseClone();
-		}
+		public static Object Instantiate(Object original) => Host.Clone((GameObject)original);
 
 		internal Object RawClone() => (Object)MemberwiseClone();
 	}
@@ -69,7 +64,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool activeSelf => activeField;
 		public bool activeInHierarchy => activeField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -117,7 +111,6 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) => Host.FindActive(go => go.name == name);
 		public static GameObject FindGameObjectWithTag(string tag) => Host.FindActive(go => go.tag == tag);
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.FindAllActive(go => go.tag == tag);
 	}
 
@@ -143,7 +136,6 @@ namespace UnityEngine
 			get => enabledField;
 			set { if (enabledField == value) return; enabledField = value; Host.RefreshActivation(gameObject); }
 		}
-		public bool isActiveAndEnabled => enabledField && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -153,16 +145,14 @@ namespace UnityEngine
 		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
-		public void StopAllCoroutines() => Host.StopCoroutines(this);
 
 		public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time, -1);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => Host.CancelInvoke(this, null);
 		public void CancelInvoke(string methodName) => Host.CancelInvoke(this, methodName);
-		public bool IsInvoking(string methodName) => Host.IsInvoking(this, methodName);
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -180,10 +170,6 @@ namespace UnityEngine
 				Host.RefreshActivation(gameObject);
 			}
 		}
-		public void SetParent(Transform p) => parent = p;
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
-		public IEnumerator GetEnumerator() => children.GetEnumerator();
 
 		public Vector3 position
 		{

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public string text { get; private set; } = "";
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
-		public bool isDone => true;
 
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, WWWForm form) : this(url, new FormUrlEncodedContent(form.fields)) { }
