@@ -52,6 +52,25 @@ public abstract class GameTest : IDisposable
 		return output.ToString();
 	}
 
+	/// <summary>A form post to a server page, as the game's scripts send it.</summary>
+	protected static string Post(string url, params string[] fields)
+	{
+		var form = new WWWForm();
+		for (int i = 0; i < fields.Length; i += 2) form.AddField(fields[i], fields[i + 1]);
+		return new WWW(url, form).text;
+	}
+
+	/// <summary>What `act` printed on standard output (the browser's and the Play Games screens' part).</summary>
+	protected static string Printed(Action act)
+	{
+		TextWriter before = System.Console.Out;
+		var captured = new StringWriter();
+		System.Console.SetOut(captured);
+		try { act(); }
+		finally { System.Console.SetOut(before); }
+		return captured.ToString();
+	}
+
 	protected static T Get<T>(string name) => Host.FindAny(name).GetComponent<T>();
 	protected static bool Active(string name) => Host.FindAny(name).activeInHierarchy;
 	protected static string Text(string name) => Get<UILabel>(name).text;

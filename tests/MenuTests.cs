@@ -12,16 +12,6 @@ public class MenuTests : GameTest
 		Run("wait 0.1");
 	}
 
-	static string Console(Action act)
-	{
-		TextWriter before = System.Console.Out;
-		var captured = new StringWriter();
-		System.Console.SetOut(captured);
-		try { act(); }
-		finally { System.Console.SetOut(before); }
-		return captured.ToString();
-	}
-
 	[Fact]
 	public void M1_saved_settings_are_applied_at_start()
 	{
@@ -139,7 +129,7 @@ public class MenuTests : GameTest
 	{
 		Menu();
 		Assert.Equal("OpenURL https://play.google.com/store/apps/details?id=com.example.showjumping\n",
-			Console(() => Run("click BUTTON_ShowJumping_1")));
+			Printed(() => Run("click BUTTON_ShowJumping_1")));
 		Run("click BUTTON_GPlayService");
 		Assert.True(Active("GPlayServiceWindow"));
 		Assert.Same(Host.FindAny("BaseMenuWindow"), Get<BBGPlayGameControl>("GPlayServiceWindow").mainMenuWindow);
@@ -166,7 +156,7 @@ public class MenuTests : GameTest
 		Assert.False(Active("ButtonGPlayLogin"));
 		Assert.Contains("failed", string.Join("\n", Host.Log).ToLowerInvariant());
 		PlayGameServices.submitScore("LB", 42, "");
-		string screens = Console(() => Run("click BUTTON_GPlayRanking", "click BUTTON_GPlayResults", "click BUTTON_GPlayShare"));
+		string screens = Printed(() => Run("click BUTTON_GPlayRanking", "click BUTTON_GPlayResults", "click BUTTON_GPlayShare"));
 		Assert.Equal("leaderboards: LB=42\nachievements:\nshare: Hello let's play Show Jumping! http://www.gamestudio.example\n", screens);
 	}
 

@@ -23,12 +23,7 @@ public class RaceTests : GameTest
 
 	static Transform Horse => GameObject.FindGameObjectWithTag("Player").transform;
 
-	static string Call(string endpoint, params string[] fields)
-	{
-		var form = new WWWForm();
-		for (int i = 0; i < fields.Length; i += 2) form.AddField(fields[i], fields[i + 1]);
-		return new WWW("http://www.scores.example/showjumpingtwo/" + endpoint, form).text;
-	}
+	static string Call(string endpoint, params string[] fields) => Post("http://www.scores.example/showjumpingtwo/" + endpoint, fields);
 
 	static string Best(string table) => Call("getBestScore.php", "mytable", table);
 
@@ -45,19 +40,11 @@ public class RaceTests : GameTest
 	}
 
 	// what the Play Games screens would show
-	static string PlayGames()
+	static string PlayGames() => Printed(() =>
 	{
-		var screen = new StringWriter();
-		TextWriter old = Console.Out;
-		Console.SetOut(screen);
-		try
-		{
-			PlayGameServices.showLeaderboards();
-			PlayGameServices.showAchievements();
-		}
-		finally { Console.SetOut(old); }
-		return screen.ToString();
-	}
+		PlayGameServices.showLeaderboards();
+		PlayGameServices.showAchievements();
+	});
 
 	static string Good(int total) => "Good RACE\nScore : Seconds + (penalty x 4)\n" + total;
 

@@ -8,34 +8,29 @@ public class TorneoTests : GameTest
 {
 	const string Me = "dev-me";
 
-	static string Post(string endpoint, params string[] fields)
-	{
-		var form = new WWWForm();
-		for (int i = 0; i < fields.Length; i += 2) form.AddField(fields[i], fields[i + 1]);
-		return new WWW("http://www.tournament-server.example/showjumpingtwo/" + endpoint, form).text;
-	}
+	static string Call(string endpoint, params string[] fields) => Post("http://www.tournament-server.example/showjumpingtwo/" + endpoint, fields);
 
 	static string[] Rows(string table) =>
-		Post("get_complete_book_table_list.php", "mytable", table).Split('\n', StringSplitOptions.RemoveEmptyEntries);
+		Call("get_complete_book_table_list.php", "mytable", table).Split('\n', StringSplitOptions.RemoveEmptyEntries);
 
 	static string Row(string table, string key) => Rows(table).First(r => r.StartsWith(key + ":") || r.Contains(":" + key + ":"));
 
-	static string State() => Post("get_main_torneo_active_code.php", "mytable", "torneo_main_controller");
+	static string State() => Call("get_main_torneo_active_code.php", "mytable", "torneo_main_controller");
 
 	static void SetState(int code) =>
-		Post("set_main_torneo_controller_state_code.php", "mytable", "torneo_main_controller", "torneo_active_code", code.ToString());
+		Call("set_main_torneo_controller_state_code.php", "mytable", "torneo_main_controller", "torneo_active_code", code.ToString());
 
 	static void Book(string table, int code, string name, string country, string id) =>
-		Post("prenotate_eliminatorie.php", "mytable", table, "name", name, "country", country, "points", "0", "occupata", "1",
+		Call("prenotate_eliminatorie.php", "mytable", table, "name", name, "country", country, "points", "0", "occupata", "1",
 			"unique_id", id, "free1", "NULL", "free2", "0", "playergroupcode", code.ToString());
 
 	// What a player's device writes to its booking row: the points so far and whether the round is completed.
 	static void Points(string group, string id, int points, int completed) =>
-		Post("updateTorneoDATA_bookingTable.php", "mytablea", group == "A" ? "torneo_a_players" : group == "Q" ? "torneo_quarter_players" : "torneo_final_players",
+		Call("updateTorneoDATA_bookingTable.php", "mytablea", group == "A" ? "torneo_a_players" : group == "Q" ? "torneo_quarter_players" : "torneo_final_players",
 			"mytableb", "torneo_b_players", "group", group, "unique_id", id, "score", points.ToString(), "completed", completed.ToString());
 
 	static void Result(string group, string race, int position, int score) =>
-		Post("update_result_elimination_race.php", "mytablea", group == "Q" ? "torneo_quater_races" : "torneo_final_races", "mytableb", "torneo_b_races",
+		Call("update_result_elimination_race.php", "mytablea", group == "Q" ? "torneo_quater_races" : "torneo_final_races", "mytableb", "torneo_b_races",
 			"group", group, "racecode", race, "playerposition", position.ToString(), "score", score.ToString());
 
 	// Groups A and B as the group stage leaves them: each player's total as points (lower wins), round completed.
@@ -240,7 +235,7 @@ public class TorneoTests : GameTest
 
 		Book("torneo_final_players", 1, "Me", "IT", Me);
 		Book("torneo_final_players", 2, "Gina", "JP", "dev-gina");
-		Post("set_group_races.php", "mytable", "torneo_final_races", "race_code", "12", "playergroupcode_p_1", "1", "playergroupcode_p_2", "2",
+		Call("set_group_races.php", "mytable", "torneo_final_races", "race_code", "12", "playergroupcode_p_1", "1", "playergroupcode_p_2", "2",
 			"name_1", "Me", "name_2", "Gina", "country_1", "IT", "country_2", "JP", "unique_id_1", Me, "unique_id_2", "dev-gina", "risultato", "0");
 		Finish("F", "12", 33);
 		me = Row("torneo_final_players", Me).Split(':');
