@@ -122,6 +122,14 @@ public class MenuTests : GameTest
 		Run("click ChangeColorSET_DONE");
 		Assert.False(Active("CustomizeWindow"));
 		Assert.True(Active("BaseMenuWindow"));
+
+		// the breeds share one colour index: past the last colour of a breed with fewer colours it wraps to 0
+		Host.LoadScene("MainMenu");
+		Array.Resize(ref Get<BBSetAvatarController>("SetAvatarController").arabianTexutureList, 3);
+		Run("wait 0.1", "click BUTTON_CUSTOMIZE_AVATAR", "click HanoverianHORSERazzaSelected");
+		Run("click HanoverianHORSEChangeColor", "click HanoverianHORSEChangeColor", "click HanoverianHORSEChangeColor", "click ArabianHORSEChangeColor");
+		Assert.Equal("arabian_0", Get<SkinnedMeshRenderer>("ArabianHorse").material.mainTexture.name);
+		Assert.Equal(0, PlayerPrefs.GetInt("HORSE_COLOR_CODE"));
 	}
 
 	[Fact]

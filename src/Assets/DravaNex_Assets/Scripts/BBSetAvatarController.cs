@@ -76,7 +76,7 @@ public class BBSetAvatarController : MonoBehaviour {
 
             case "HanoverianHORSEChangeColor":
 
-                if (currentHorseColorSelected == totHanoverianColors-1)
+                if (currentHorseColorSelected >= totHanoverianColors-1)
                     currentHorseColorSelected = 0;
                 else
                     currentHorseColorSelected++;
@@ -91,7 +91,7 @@ public class BBSetAvatarController : MonoBehaviour {
 
             case "ArabianHORSEChangeColor":
 
-                if (currentHorseColorSelected == totArabicColors-1)
+                if (currentHorseColorSelected >= totArabicColors-1)
                     currentHorseColorSelected = 0;
                 else
                     currentHorseColorSelected++;
