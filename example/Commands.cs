@@ -56,6 +56,10 @@ public class Commands
 		{
 			output.WriteLine("missing argument: " + line.Trim());
 		}
+		catch (Exception e) when (e is FormatException || e is OverflowException)
+		{
+			output.WriteLine("not a number: " + line.Trim());
+		}
 		return true;
 	}
 

@@ -29,6 +29,8 @@ public class MenuTests : GameTest
 		Assert.True(PlayerPrefs.HasKey("useTESTDb"));
 		Assert.False(Active("helpButton"));
 		Assert.Null(Host.FindAny("HelpWindows"));
+		// a number the console cannot read is reported, and the console goes on
+		Assert.Equal("not a number: wait 2s" + Environment.NewLine, Run("wait 2s"));
 	}
 
 	[Fact]
