@@ -115,6 +115,12 @@ public class TorneoTests : GameTest
 		Assert.Equal("0", Text("label_Points_code_Q_LIST_1"));
 		Assert.Equal("JP", Get<UITexture>("Texture_code_country_Q_LIST_3").mainTexture.name);
 		Assert.Equal(Color.white, Get<UISprite>("Sprite_code_raceDone_Q_LIST_1").color);
+
+		// the list request failing leaves the list as it was
+		ServerDown();
+		Run("deactivate GROUP_LIST", "activate GROUP_LIST", "wait 0.2");
+		Assert.Equal("Me", Text("LabelPlayerName_Q_LIST_1"));
+		Assert.DoesNotContain(Host.Log, line => line.Contains("Exception:"));
 	}
 
 	[Fact]
@@ -270,5 +276,11 @@ public class TorneoTests : GameTest
 		Torneo();
 		Assert.Equal(0, PlayerPrefs.GetInt("isTorneoOPEN"));
 		Assert.Equal(Color.green, Get<UISprite>("Sprite_code_raceDone_F_LIST_1").color);
+
+		// the finalists' list request failing leaves the list as it was
+		ServerDown();
+		Run("message GameController getAllFinalPlayerListData true", "wait 0.2");
+		Assert.Equal("Me", Text("LabelPlayerName_F_LIST_1"));
+		Assert.DoesNotContain(Host.Log, line => line.Contains("Exception:"));
 	}
 }

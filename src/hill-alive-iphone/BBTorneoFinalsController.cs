@@ -431,7 +431,7 @@ public class BBTorneoFinalsController : MonoBehaviour {
 			Debug.Log ("[------------------->>>>>>>>>>BbTorneoQuarterController][get_complete_book_table_list][SUCCESS] TRIMMED *** A *** >>>>>>>>>>>> 2 >>>>>>>: " + strArrRecord.Length);
 		}
 	
-		if(setUI){
+		if(setUI && strArrRecord != null){
 			
 			// POPULATE_DATA_UI
 			

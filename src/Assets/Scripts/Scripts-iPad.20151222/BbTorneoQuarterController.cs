@@ -60,7 +60,7 @@ public class BbTorneoQuarterController : MonoBehaviour
             strArrRecord = receivedDataA.Split(splitcharrecords);
         }
 
-        if (setUI) {
+        if (setUI && strArrRecord != null && strArrRecord.Length > 3) {
             char[] splitchar = { ':' };
             string s_tempDone = null;
             int i_tempDone = 0;
