@@ -172,6 +172,16 @@ public class RaceTests : GameTest
 		Run("wait 12");
 		Assert.Equal(end, Horse.position.z, 3);
 		Assert.True(Active("ButtonOK_GOTOMAIN_MENU"));
+
+		// a world best whose replay cannot be uploaded still brings back the menu button
+		Score("level_2_3", "99:Ace:IT:ace");
+		Race("village", 3);
+		Start(14);
+		for (int i = 0; i < 30 && Text("LabelMESSAGE_HIDE") == ""; i++) Run("wait 0.1");
+		Assert.False(Active("ButtonGO_TO_MENU"));
+		ServerDown();
+		Run("wait 3");
+		Assert.True(Active("ButtonGO_TO_MENU"));
 	}
 
 	[Fact]

@@ -197,6 +197,8 @@ public class BBRecordingSystem : MonoBehaviour {
 
         if (web.isError) {
             Debug.LogError(web.errorCode + ":" + web.error);
+            CancelInvoke("checkForUploadBestPlayerData");
+            GameObject.FindGameObjectWithTag("GameController").SendMessage("showGoToMainMenuButton", SendMessageOptions.DontRequireReceiver);
 
         }
         else {
@@ -220,6 +222,8 @@ public class BBRecordingSystem : MonoBehaviour {
 
         if (web.isError) {
             Debug.LogError(web.errorCode + ":" + web.error);
+            CancelInvoke("checkForUploadBestPlayerData");
+            GameObject.FindGameObjectWithTag("GameController").SendMessage("showGoToMainMenuButton", SendMessageOptions.DontRequireReceiver);
 
         }
         else {
@@ -243,6 +247,8 @@ public class BBRecordingSystem : MonoBehaviour {
 
         if (web.isError) {
             Debug.LogError(web.errorCode + ":" + web.error);
+            CancelInvoke("checkForUploadBestPlayerData");
+            GameObject.FindGameObjectWithTag("GameController").SendMessage("showGoToMainMenuButton", SendMessageOptions.DontRequireReceiver);
 
         }
         else {
@@ -266,6 +272,8 @@ public class BBRecordingSystem : MonoBehaviour {
 
         if (web.isError) {
             Debug.LogError(web.errorCode + ":" + web.error);
+            CancelInvoke("checkForUploadBestPlayerData");
+            GameObject.FindGameObjectWithTag("GameController").SendMessage("showGoToMainMenuButton", SendMessageOptions.DontRequireReceiver);
 
         }
         else {
