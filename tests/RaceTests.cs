@@ -237,6 +237,9 @@ public class RaceTests : GameTest
 		Run("click ButtonSTART_RACE", "hold right", "wait 3");
 		Assert.True(Horse.position.z > 5);
 		Assert.Equal(0f, Horse.eulerAngles.y);
+		Run("key space");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal("Gallop", Host.CurrentClip(Get<Animation>("PlayerHanoverian")));
 		Run("wait 12");
 		int total = int.Parse(Text("LabelSecondsCounter"));
 		Assert.Equal(Good(total), Text("LabelMESSAGE_HIDE"));

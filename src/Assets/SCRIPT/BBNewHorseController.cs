@@ -316,6 +316,7 @@ public class BBNewHorseController : MonoBehaviour {
 			{
 				gotMobileTapForJump=false;
 				//not allow jumps for 2d mode
+				return;
 			}else{
 				if(useLikeMultiplayer)
 				{
@@ -327,6 +328,7 @@ public class BBNewHorseController : MonoBehaviour {
 				cameraOnBoard_1.SetActive(true);
 			}
 			Time.timeScale=0.6f;
+			CancelInvoke("sendAnimEvent");
 
 			if(horseState== HorseState.gallop || horseState== HorseState.trotto)
 			{

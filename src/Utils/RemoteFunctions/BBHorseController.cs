@@ -711,6 +711,7 @@ public class BBHorseController : MonoBehaviour
 			if(is2DRace)
 			{
 				gotMobileTapForJump = false;
+				return;
 			}
 			else
 			{
@@ -724,6 +725,7 @@ public class BBHorseController : MonoBehaviour
 			}
 			
 			Time.timeScale = 0.6f;
+			CancelInvoke("sendAnimEvent");
 			if (horseState == HorseState.gallop || horseState == HorseState.trotto)
 			{
 				GetComponent<Animation> ().CrossFade ("jump");
