@@ -334,7 +334,7 @@ public class BBHorseController : MonoBehaviour
 	
 	void setCurrentIdleState ()
 	{
-		int rand = UnityEngine.Random.Range(0,3);
+		int rand = UnityEngine.Random.Range(0,4);
 		if(rand == 0)
 		{
 			currentIdleAnim = "idlefermo";
