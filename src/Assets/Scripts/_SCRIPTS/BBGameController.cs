@@ -217,8 +217,7 @@ public class BBGameController : MonoBehaviour
 			yield return StartCoroutine(saveWebDataRecorded());
 		}
 		if(!res) {
-			ButtonSTART_RACE.SetActive(true);
-			GameObject.Find("LabelPLEASE_WAIT").SetActive(false);
+			showStartRaceButton();
 		}
 	}
 	
