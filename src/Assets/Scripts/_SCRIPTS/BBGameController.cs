@@ -493,6 +493,8 @@ public class BBGameController : MonoBehaviour
 			yield return www_getRaces_Done;
 			if(!string.IsNullOrEmpty(www_getRaces_Done.error)) {
 				Debug.Log("***** <<<<<<<<<<<check races done>>>>>>> ****** ERROR ****** : "+www_getRaces_Done.error);
+				showGoToMainMenuButton();
+				yield break;
 			}
 			else {
 				Debug.Log("***** <<<<<<<<<<<check races done>>>  1 >>>> ****** SUCCESS ****** : "+www_getRaces_Done.text);
@@ -551,6 +553,8 @@ public class BBGameController : MonoBehaviour
 			yield return www_getRaces_Done2;
 			if(!string.IsNullOrEmpty(www_getRaces_Done2.error)) {
 				Debug.Log("***** <<<<<<<<<<<check races done>>>>>>> ****** ERROR ****** : "+www_getRaces_Done2.error);
+				showGoToMainMenuButton();
+				yield break;
 			}
 			else {
 				Debug.Log("***** <<<<<<<<<<<check races done>>>>>>> ****** SUCCESS ****** : "+www_getRaces_Done2.text);
@@ -578,7 +582,7 @@ public class BBGameController : MonoBehaviour
 							string[] strRecord=null;
 							char[] splitchar = new char[] { ':' };
 							strRecord=recorddata.Split(splitchar);
-							if(strRecord.Length>1) {
+							if(strRecord.Length>2) {
 								
 	
 								int.TryParse(strRecord[2],out i_incomingScore);
