@@ -1,4 +1,4 @@
-// The horse scene: the Utils/RemoteFunctions horse controller (BBHorseController) on the Player, its camera, UI and one obstacle.
+// The horse scene: the horse controller BBHorseController on the Player, its camera, UI and one obstacle.
 using UnityEngine;
 using static Kit;
 
