@@ -173,8 +173,8 @@ public class BBTorneoFinalsController : MonoBehaviour {
 					
 					prefixGroup = "_1_";
 					
-				_buttonP1Race = GameObject.Find("BUTTON_PLAY_RACE"+prefixGroup + group + "_1").GetComponent<UIButton>() as UIButton;
-			  	_buttonP2Race = GameObject.Find("BUTTON_PLAY_RACE"+prefixGroup + group + "_2").GetComponent<UIButton>() as UIButton;
+				_buttonP1Race = GameObject.Find("BUTTON_PLAY_RACE"+prefixGroup + group + "_1").GetComponent<UIButton>();
+			  	_buttonP2Race = GameObject.Find("BUTTON_PLAY_RACE"+prefixGroup + group + "_2").GetComponent<UIButton>();
 				
 					if(s_myUNIQUEIDENTIFIER == data[7]){
 						Debug.Log("---SONO PLAYER 1 ********");
@@ -206,7 +206,7 @@ public class BBTorneoFinalsController : MonoBehaviour {
 					GameObject.Find ("LabelPlayerForRaces" +  prefixGroup+ group + "_2").GetComponent<UILabel>().text = data[4] + "(" + data[11] + ")";
 					GameObject.Find("TexturePlayerForRaces"+prefixGroup + group + "_2").GetComponent<UITexture>().mainTexture = Resources.Load(data[6]) as Texture2D;
 						
-						_labelWinner = GameObject.Find ("LabelPlayerForRaces_winner"+prefixGroup + group + "_race_1").GetComponent<UILabel>() as UILabel;
+						_labelWinner = GameObject.Find ("LabelPlayerForRaces_winner"+prefixGroup + group + "_race_1").GetComponent<UILabel>();
 						
 						if ( p_1_result > 0 && p_2_result > 0 ){
 							if ( p_1_result < p_2_result ){
@@ -251,7 +251,7 @@ public class BBTorneoFinalsController : MonoBehaviour {
 					GameObject.Find ("LabelPlayerForRaces" + prefixGroup+ group + "_1").GetComponent<UILabel>().text = data[3] + "(" + data[10] + ")";
 					GameObject.Find("TexturePlayerForRaces"+prefixGroup + group + "_1").GetComponent<UITexture>().mainTexture = Resources.Load(data[5]) as Texture2D;
 					
-						_labelWinner = GameObject.Find ("LabelPlayerForRaces_winner"+prefixGroup + group + "_race_1").GetComponent<UILabel>() as UILabel;
+						_labelWinner = GameObject.Find ("LabelPlayerForRaces_winner"+prefixGroup + group + "_race_1").GetComponent<UILabel>();
 						
 						if ( p_1_result > 0 && p_2_result > 0 ){
 							if ( p_1_result < p_2_result ){
@@ -292,7 +292,7 @@ public class BBTorneoFinalsController : MonoBehaviour {
 					GameObject.Find("TexturePlayerForRaces"+prefixGroup + group + "_1").GetComponent<UITexture>().mainTexture = Resources.Load(data[5]) as Texture2D;
 				
 						
-						_labelWinner = GameObject.Find ("LabelPlayerForRaces_winner"+prefixGroup + group + "_race_1").GetComponent<UILabel>() as UILabel;
+						_labelWinner = GameObject.Find ("LabelPlayerForRaces_winner"+prefixGroup + group + "_race_1").GetComponent<UILabel>();
 						
 						if ( p_1_result > 0 && p_2_result > 0 ){
 							if ( p_1_result < p_2_result ){

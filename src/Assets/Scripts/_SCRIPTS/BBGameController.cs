@@ -88,7 +88,7 @@ public class BBGameController : MonoBehaviour
 			if(percorsoLevelList[BBStaticVariable.currentLevelCourse]) {
 				percorsoLevelList[BBStaticVariable.currentLevelCourse].SetActive(true);
 			}
-			GameObject ostacolo=((GameObject)GameObject.Instantiate(obstacleLevelList[BBStaticVariable.currentLevelCourse]));
+			GameObject ostacolo=GameObject.Instantiate(obstacleLevelList[BBStaticVariable.currentLevelCourse]);
 			ostacolo.SetActive(true);
 		}
 		
