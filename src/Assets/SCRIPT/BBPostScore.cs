@@ -52,12 +52,9 @@ public class BBPostScore : MonoBehaviour {
 			
 			
 			string worldBestValue =www.text;
-			string newString = null;
-			string[] newStrings = null;
 			
-			newString = worldBestValue;
 			char[] splitchar = {':'};
-			newStrings = newString.Split(splitchar);
+			string[] newStrings = worldBestValue.Split(splitchar);
 			
 			
 			bestScore=newStrings[0];

@@ -337,7 +337,6 @@ public class BBTorneoFinalsController : MonoBehaviour {
 			receivedData = receivedData.Trim();
 			Debug.Log ("[------------------->>>>>>>>>>BBTorneoFinalsController][get_complete_quarter_table_list][SUCCESS] TRIMMED *** A *** : " + receivedData);
 		
-			strArrRecord = null;
 			strArrRecord = receivedData.Split(splitcharrecords);
 			
 			executeFinalTableCreation(strArrRecord);
