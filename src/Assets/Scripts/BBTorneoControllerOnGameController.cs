@@ -11,7 +11,7 @@ public class BBTorneoControllerOnGameController : MonoBehaviour {
 	private string URL_check_if_elimination_round_is_done = "http://www.tournament-server.example/showjumpingtwo/check_if_elimination_round_is_done.php";
 	private string URL_set_main_torneo_controller_state_code = "http://www.tournament-server.example/showjumpingtwo/set_main_torneo_controller_state_code.php";
 
-	// g'a QUI I TABELLE
+	// QUI LE TABELLE
 	private string torneo_main_controllerTable = "torneo_main_controller";
 	private string group_Quarter_playerTable = "torneo_quarter_players";
 	private string group_Final_playerTable = "torneo_final_players";
