@@ -253,12 +253,12 @@ public class BBHorseController : MonoBehaviour
 		{
 			StartCoroutine (setPlayerTextureForCustom());
 			
-			// setting label ch-colt-
+			// setting the horse and jockey labels
 			string _cHorse = PlayerPrefs.GetString("currentHORSE");
-			string _cCoplt = PlayerPrefs.GetString ("currentJOCKER");
+			string _cJockey = PlayerPrefs.GetString ("currentJOCKER");
 			
 			if(LabelJockerName)
-				LabelJockerName.text = _cCoplt;
+				LabelJockerName.text = _cJockey;
 			
 			if(LabelHorsename)
 				LabelHorsename.text = _cHorse;

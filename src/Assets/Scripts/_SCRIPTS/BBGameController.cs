@@ -313,9 +313,9 @@ public class BBGameController : MonoBehaviour
 		CancelInvoke("secondsCounterControl");
 		GameObject.FindGameObjectWithTag("Player").GetComponent<BBNewHorseController>().canMove=false;
 		
-		GameObject ghappy=GameObject.Find("MobileCommand");
-		if(ghappy) {
-			ghappy.SetActive(false);
+		GameObject mobileCommandOBJ=GameObject.Find("MobileCommand");
+		if(mobileCommandOBJ) {
+			mobileCommandOBJ.SetActive(false);
 		}
 	}
 	
