@@ -8,7 +8,7 @@ public class HorseTests : GameTest
 	static string Texture(string mesh) => Get<SkinnedMeshRenderer>(mesh).material.mainTexture.name;
 
 	[Fact]
-	public void H1_custom_pictures_come_from_the_server_and_a_missing_one_falls_back_to_the_named_texture()
+	public void Custom_pictures_come_from_the_server_and_a_missing_one_falls_back_to_the_named_texture()
 	{
 		File.WriteAllText(Path.Combine(Pictures, "abc_horse.jpg"), "jpg");
 		File.WriteAllText(Path.Combine(Pictures, "abc_sadle.jpg"), "jpg");
@@ -23,7 +23,7 @@ public class HorseTests : GameTest
 	}
 
 	[Fact]
-	public void H2_gallop_jump_on_board_and_tilt_turning_without_the_turn_buttons()
+	public void Gallop_jump_on_board_and_tilt_turning_without_the_turn_buttons()
 	{
 		Host.LoadScene("horse");
 		Run("pref int wantUseTiltToRotate 1", "wait 0.1", "key 3", "axis Vertical 1", "wait 0.5", "tilt 0.5", "wait 0.5");
@@ -43,7 +43,7 @@ public class HorseTests : GameTest
 	}
 
 	[Fact]
-	public void H3_a_knocked_bar_slows_the_gallop_for_six_seconds()
+	public void A_knocked_bar_slows_the_gallop_for_six_seconds()
 	{
 		PlayerPrefs.SetString("currentHORSE", "SUGAR");
 		PlayerPrefs.SetInt("SUGAR_TRAIN_Level", 200);
@@ -59,7 +59,7 @@ public class HorseTests : GameTest
 	}
 
 	[Fact]
-	public void H4_messages_stop_the_horse_find_the_skill_texture_and_set_the_horse_texture()
+	public void Messages_stop_the_horse_find_the_skill_texture_and_set_the_horse_texture()
 	{
 		Host.LoadScene("horse");
 		Run("pref int skillValue 2", "wait 0.1", "key 3", "axis Vertical 1", "message Player canMoveControl false", "wait 0.5");

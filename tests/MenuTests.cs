@@ -13,7 +13,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M1_saved_settings_are_applied_at_start()
+	public void Saved_settings_are_applied_at_start()
 	{
 		PlayerPrefs.SetString("qualityValue", "3");
 		PlayerPrefs.SetString("turnAtValue", "0.3");
@@ -34,7 +34,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M1_without_saved_settings_quality_is_1_and_the_gyroscope_on()
+	public void Without_saved_settings_quality_is_1_and_the_gyroscope_on()
 	{
 		QualitySettings.SetQualityLevel(4);
 		BBStaticVariable.useGyroscope = false;
@@ -47,7 +47,7 @@ public class MenuTests : GameTest
 	[InlineData(null, false)]
 	[InlineData("Anonymous12", false)]
 	[InlineData("Rider", true)]
-	public void M2_a_nickname_is_needed_for_the_menu(string nickname, bool menuShown)
+	public void A_nickname_is_needed_for_the_menu(string nickname, bool menuShown)
 	{
 		Menu(nickname);
 		Assert.Equal(menuShown, Active("BaseMenuWindow"));
@@ -55,7 +55,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M3_settings_widgets_change_only_offered_values()
+	public void Settings_widgets_change_only_offered_values()
 	{
 		Menu();
 		Run("message GameController setTurnSpeedValue 20", "message GameController setTurnAtValue 0.4", "message GameController setQuality 2");
@@ -70,7 +70,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M4_village_button_opens_the_course_chooser()
+	public void Village_button_opens_the_course_chooser()
 	{
 		Menu();
 		Run("click BUTTON_LEVEL_1_VILLAGE");
@@ -81,7 +81,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M4_2D_chooser_colours_only_the_courses_done_in_2D()
+	public void The_2D_chooser_colours_only_the_courses_done_in_2D()
 	{
 		PlayerPrefs.SetInt("level_done_1_2_2d", 1);
 		PlayerPrefs.SetInt("level_done_1_3", 1);
@@ -96,7 +96,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M5_a_course_loads_the_chosen_level_through_loading()
+	public void A_course_loads_the_chosen_level_through_loading()
 	{
 		Menu();
 		Run("click BUTTON_LEVEL_1_DESERT", "click 4");
@@ -107,7 +107,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M6_customise_the_avatar()
+	public void Customise_the_avatar()
 	{
 		Menu();
 		Run("click BUTTON_CUSTOMIZE_AVATAR", "click ArabianHORSERazzaSelected");
@@ -135,7 +135,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M7_other_menu_buttons()
+	public void Other_menu_buttons()
 	{
 		Menu();
 		Assert.Equal("OpenURL https://play.google.com/store/apps/details?id=com.example.showjumping\n",
@@ -153,7 +153,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M8_play_games_window_signs_in_and_shows_the_screens()
+	public void Play_games_window_signs_in_and_shows_the_screens()
 	{
 		Menu();
 		Run("click BUTTON_GPlayService", "click BUTTON_GPlayRanking");
@@ -171,7 +171,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M9_button_messages_follow_trigger_target_and_enabled()
+	public void Button_messages_follow_trigger_target_and_enabled()
 	{
 		Menu();
 		GameObject controller = Host.FindAny("GameController");

@@ -1,4 +1,4 @@
-// The race scenes desert, village and desert_2d (jobs R1..R10), then the rules and error paths they rest on.
+// The race scenes desert, village and desert_2d, then the rules and error paths they rest on.
 using System;
 using System.IO;
 using System.Text;
@@ -49,7 +49,7 @@ public class RaceTests : GameTest
 	static string Good(int total) => "Good RACE\nScore : Seconds + (penalty x 4)\n" + total;
 
 	[Fact]
-	public void R1_set_up_names_the_course_shows_the_world_best_then_the_start_buttons()
+	public void Set_up_names_the_course_shows_the_world_best_then_the_start_buttons()
 	{
 		Score("level_1_3", "25:Ace:IT:ace");
 		foreach (string part in new[] { "POS", "QUA", "ANI", "JUM" })
@@ -67,7 +67,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R2_race_buttons_do_nothing_until_the_game_play_info_is_closed()
+	public void Race_buttons_do_nothing_until_the_game_play_info_is_closed()
 	{
 		Race("desert", 1, info: true);
 		Run("wait 6", "click ButtonSTART_RACE");
@@ -84,7 +84,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R3_a_ride_in_order_with_a_knocked_bar_scores_seconds_plus_four_per_penalty()
+	public void A_ride_in_order_with_a_knocked_bar_scores_seconds_plus_four_per_penalty()
 	{
 		PlayerPrefs.SetString("PlayerNickName", "Rider");
 		Race("village", 3);
@@ -105,7 +105,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R4_keys_and_mobile_buttons_drive_the_horse_its_jumps_and_its_sound()
+	public void Keys_and_mobile_buttons_drive_the_horse_its_jumps_and_its_sound()
 	{
 		BBStaticVariable.useGyroscope = false;
 		Race("desert", 7);
@@ -151,7 +151,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R5_a_world_best_is_posted_with_its_replay_and_offered_in_the_next_race()
+	public void A_world_best_is_posted_with_its_replay_and_offered_in_the_next_race()
 	{
 		PlayerPrefs.SetString("PlayerNickName", "Rider");
 		Race("desert", 3);
@@ -185,7 +185,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R6_replay_of_the_race_reaches_the_finish_and_shows_OK_without_a_new_score()
+	public void Replay_of_the_race_reaches_the_finish_and_shows_OK_without_a_new_score()
 	{
 		Race("desert", 2);
 		Start(12);
@@ -201,7 +201,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R7_pause_stops_time_and_counter_and_the_menu_button_or_escape_leave()
+	public void Pause_stops_time_and_counter_and_the_menu_button_or_escape_leave()
 	{
 		Race("desert", 7);
 		Start(4);
@@ -225,7 +225,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R8_the_2D_race_gallops_by_itself_without_turning_and_scores_in_the_2D_table()
+	public void The_2D_race_gallops_by_itself_without_turning_and_scores_in_the_2D_table()
 	{
 		PlayerPrefs.SetString("PlayerNickName", "Rider");
 		Race("desert_2d", 3);
@@ -251,7 +251,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R9_the_saved_breed_rides_with_the_saved_colours()
+	public void The_saved_breed_rides_with_the_saved_colours()
 	{
 		PlayerPrefs.SetString("HORSE_RAZZA_SELECTED", "ARAB");
 		PlayerPrefs.SetInt("HORSE_COLOR_CODE", 2);
@@ -265,7 +265,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R10_the_flag_shows_the_country_two_seconds_after_the_start()
+	public void The_flag_shows_the_country_two_seconds_after_the_start()
 	{
 		PlayerPrefs.SetString("countryCode", "IT");
 		Race("desert", 1);

@@ -1,4 +1,4 @@
-// The tournament (jobs T1..T4): the torneo scene against the server stand-in with groups A and B filled beforehand, then the rules they rest on.
+// The tournament: the torneo scene against the server stand-in with groups A and B filled beforehand, then the rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -98,7 +98,7 @@ public class TorneoTests : GameTest
 	static bool Enabled(string button) => Get<UIButton>(button).isEnabled;
 
 	[Fact]
-	public void T1_opening_books_the_best_two_of_each_group_and_the_six_races()
+	public void Opening_books_the_best_two_of_each_group_and_the_six_races()
 	{
 		Groups();
 		Torneo();
@@ -124,7 +124,7 @@ public class TorneoTests : GameTest
 	}
 
 	[Fact]
-	public void T2_the_races_tab_shows_results_and_winners_and_enables_only_the_players_races()
+	public void The_races_tab_shows_results_and_winners_and_enables_only_the_players_races()
 	{
 		Groups();
 		Torneo();
@@ -170,7 +170,7 @@ public class TorneoTests : GameTest
 	}
 
 	[Fact]
-	public void T3_a_tournament_race_posts_its_result_and_the_last_quarter_race_closes_the_round()
+	public void A_tournament_race_posts_its_result_and_the_last_quarter_race_closes_the_round()
 	{
 		Groups();
 		Torneo();
@@ -253,7 +253,7 @@ public class TorneoTests : GameTest
 	}
 
 	[Fact]
-	public void T4_with_the_quarter_round_done_the_finals_are_booked_and_played_and_the_tournament_closes()
+	public void With_the_quarter_round_done_the_finals_are_booked_and_played_and_the_tournament_closes()
 	{
 		QuarterDone();
 		Torneo();
