@@ -122,13 +122,13 @@ public class BBTorneoFinalsController : MonoBehaviour {
 					string[] strRecord = null;
 					char[] splitchar = { ':' };
 					strRecord = recorddata.Split(splitchar);
-					setUIDataForEliminationGroupRACES_Quarter(int.Parse(strRecord[0]), group, strRecord);
+					setUIDataForEliminationGroupRACES_Finals(int.Parse(strRecord[0]), group, strRecord);
 				}
 			}
 		}
 	}
 	
-	void setUIDataForEliminationGroupRACES_Quarter(int __raceCode, string group, string[] data ){
+	void setUIDataForEliminationGroupRACES_Finals(int __raceCode, string group, string[] data ){
 		
 		Debug.Log("----------setUIDataForEliminationGroupRACES-----------> DATA __raceCode : " + __raceCode + "  group : " + group);
 		Debug.Log("-----0------> DATA race_code : " + data[0]);
