@@ -362,32 +362,32 @@ public class BBTorneoFinalsController : MonoBehaviour {
 		s_indexGroupBQuarter = int.Parse(s_currentGroupBQuarter);
 		
 		char[] splitchar = { ':' };
-		string[] _u = null;
-		string[] _v = null;
+		string[] strRecord_1 = null;
+		string[] strRecord_2 = null;
 		string[] _p1 = new string[4];
 		string[] _p2 = new string[4];
 		
-		_u =  data[s_indexGroupAQuarter-1].Split(splitchar);
-		_v =  data[s_indexGroupBQuarter-1].Split(splitchar);
+		strRecord_1 =  data[s_indexGroupAQuarter-1].Split(splitchar);
+		strRecord_2 =  data[s_indexGroupBQuarter-1].Split(splitchar);
 		
 		_p1[0] = "1";
-		_p1[1] = _u[1];
-		_p1[2] = _u[2];
-		_p1[3] = _u[5];
+		_p1[1] = strRecord_1[1];
+		_p1[2] = strRecord_1[2];
+		_p1[3] = strRecord_1[5];
 		
 		_p2[0] = "2";
-		_p2[1] = _v[1];
-		_p2[2] = _v[2];
-		_p2[3] = _v[5];
+		_p2[1] = strRecord_2[1];
+		_p2[2] = strRecord_2[2];
+		_p2[3] = strRecord_2[5];
 
-		for (int i = 0; i < _u.Length; i++) {
-				Debug.Log("x  : " + i + " : " + _u[i]);
+		for (int i = 0; i < strRecord_1.Length; i++) {
+				Debug.Log("x  : " + i + " : " + strRecord_1[i]);
 		}
 		
 		Debug.Log("---------------1-----------------");
 		
-		for (int i = 0; i < _v.Length; i++) {
-				Debug.Log("x  : " + i + " : " + _v[i]);
+		for (int i = 0; i < strRecord_2.Length; i++) {
+				Debug.Log("x  : " + i + " : " + strRecord_2[i]);
 		}
 		
 		Debug.Log("-----------------2---------------");
